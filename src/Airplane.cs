@@ -157,8 +157,8 @@ public class Airplane : MonoBehaviour
             }
             else if (_currentSpeed < NormalSpeed)
             {
-                // Here t runs from 0 at SlowSpeed to 1 at NormalSpeed.
-                t = Mathf.InverseLerp(SlowSpeed, NormalSpeed, _currentSpeed);
+                // Here t runs from 0 at NormalSpeed to 1 at SlowSpeed.
+                t = Mathf.InverseLerp(NormalSpeed, SlowSpeed, _currentSpeed);
                 SlowPlaneLoop.volume = t;
                 PlaneLoop.volume = 0.5f + ((1-t)*0.5f);
                 PlaneLoop.pitch = 1 - t * 0.1f;

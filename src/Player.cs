@@ -114,13 +114,13 @@ public class Player : MonoBehaviour
 			if (Playfield.Instance.IsPointInside(pos))
 			{
 				// If the last frame's movement crosses an older segment, the trail is cut back to
-				// before that segment, dropping the loop. The newest two segments are ignored.
+				// that segment's first point, dropping the loop. The newest two segments are ignored.
 				int index = GetIntersectingIndex(_lastFramePos, pos);
 				if (index != -1)
 				{
 					if (index < _trailPoints.Count - 2)
 					{
-						_trailPoints.RemoveRange(index, _trailPoints.Count - index);
+						_trailPoints.RemoveRange(index + 1, _trailPoints.Count - index - 1);
 						// The renderer holds one more point than the trail; that extra slot is the
 						// live point at the plane, set below.
 						_lineRenderer.positionCount = _trailPoints.Count + 1;

@@ -164,7 +164,7 @@ public class Playfield : MonoBehaviour
 		}
 
 		// Swaps the ends so cutstart comes first, and reverses the path to match.
-		if (cutstart > cutend)
+		if (cutstart >= cutend)
 		{
 			int tmp = cutstart;
 			cutstart = cutend - 1;
