@@ -229,7 +229,7 @@ public class Airplane : MonoBehaviour
                     _crashRollAngle += 90 * Time.deltaTime;
                 }
                     
-                transform.Rotate(transform.forward, _crashRollAngle);
+                transform.Rotate(Vector3.forward, _crashRollAngle);
             }
         }
     }
